@@ -1,0 +1,22 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Web.Configuration;
+
+public partial class encabezado : System.Web.UI.Page
+{
+  
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+    protected void ImageMap1_Click(object sender, ImageMapEventArgs e)
+    {
+
+    }
+}
