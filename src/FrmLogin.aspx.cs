@@ -17,7 +17,14 @@ public partial class FrmLogin : System.Web.UI.Page
     string  usuario = "";
     protected void Page_Load(object sender, EventArgs e)
     {
-
+        if (!Page.IsPostBack)
+        {
+            usuario = User.Identity.Name;
+            wsc.creaParameter(1);
+            wsc.AdicionaParametroCadena("@IdUsuario", usuario, 0);
+            dsUsuario = wsc.Consultar("ADM_ValidaPerfilUsuario", "Usuario", "sqlVen");
+            cargaMenu(dsUsuario.Tables["Usuario"].Rows.Count > 0);
+        }
     }
     private void cargaMenu(bool pasa)
     {
