@@ -5,7 +5,7 @@ using MySqlConnector;
 // Data access of the pages: runs a stored procedure with the parameters set beforehand.
 public class WebServiceSQL
 {
-    MySqlParameter[] parametros = new MySqlParameter[0];
+    MySqlParameter[] parametros;
 
     public void creaParameter(int cantidad)
     {
