@@ -6,7 +6,7 @@ public class Navegador
 {
     readonly HttpClient cliente = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() })
     {
-        BaseAddress = new Uri(Environment.GetEnvironmentVariable("SITIO") ?? "http://127.0.0.1:8080/")
+        BaseAddress = new Uri("http://127.0.0.1:8080/")
     };
     public HttpResponseMessage Respuesta = null!;
 
