@@ -28,6 +28,7 @@ public partial class _Default : System.Web.UI.Page
  
             nivelUsuario = ticket.UserData.ToString();
             Session["Perfil"] = nivelUsuario;
+            Session["Usuario"] = ticket.Name;
 
             wsc.creaParameter(1);
             wsc.AdicionaParametroEntero("@CodPerfil", Convert.ToInt32(nivelUsuario.ToString()),0);

@@ -21,7 +21,7 @@ public partial class FrmCargaMenu : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             wsc.creaParameter(1);
-            wsc.AdicionaParametroCadena("@IdUsuario", Session["Usuario"].ToString(), 0);
+            wsc.AdicionaParametroCadena("@IdUsuario", User.Identity.Name, 0);
             dsUsuario = wsc.Consultar("ADM_ValidaPerfilUsuario", "Usuario", "sqlVen");
             if (dsUsuario.Tables["Usuario"].Rows.Count > 0)
             {

@@ -14,7 +14,7 @@ public partial class FORMS_FrmTimeUp : System.Web.UI.Page
 
         if (Session["Usuario"] == null)
         {
-            Response.Redirect("~/FrmTimeUp.aspx");
+            Response.Redirect("~/Login.aspx");
         }
     }
 }

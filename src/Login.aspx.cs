@@ -164,6 +164,10 @@ public partial class Login : System.Web.UI.Page
             {
                 throw new Exception("Error authenticating user. ");
             }
+            finally
+            {
+                entry.Dispose();
+            }
             return Perfil;
         }
 

@@ -4,11 +4,21 @@ using System.Text.RegularExpressions;
 // A browser of the site that start.sh started: keeps cookies, follows no redirect, posts ASP.NET's hidden fields back.
 public class Navegador
 {
-    readonly HttpClient cliente = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() })
+    readonly CookieContainer galletas = new CookieContainer();
+    readonly HttpClient cliente;
+    public HttpResponseMessage Respuesta = null!;
+
+    public Navegador() => cliente = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = galletas })
     {
         BaseAddress = new Uri("http://127.0.0.1:8080/")
     };
-    public HttpResponseMessage Respuesta = null!;
+
+    // The session ends while the forms ticket stays valid.
+    public void OlvidarSesion()
+    {
+        foreach (Cookie galleta in galletas.GetAllCookies())
+            galleta.Expired |= galleta.Name == "ASP.NET_SessionId";
+    }
 
     public string Get(string pagina) => Leer(cliente.GetAsync(pagina));
 

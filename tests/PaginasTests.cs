@@ -15,19 +15,25 @@ public class PaginasTests
     [Fact]
     public void FrmCargaMenuMuestraElMenuDelUsuario()
     {
-        string menu = Ingresado("Login.aspx", "jperez", "Clave2026").Get("FrmCargaMenu.aspx");
+        var navegador = Ingresado("Login.aspx", "jperez", "Clave2026");
+        string menu = navegador.Get("FrmCargaMenu.aspx");
         // TreeView1_0_0_0: a grandchild of the first root.
         Assert.Contains("id=\"TreeView1_0_0_0_txt\" class=\"TreeView1_0\" href=\"FrmTimeUp.aspx?usuario=jperez\" target=\"main\"", menu);
         Assert.Contains("href=\"Default_Peldalor.aspx?usuario=jperez\" target=\"_blank\"", menu);
         Assert.DoesNotContain("encabezado.aspx", menu);
+        navegador.OlvidarSesion();
+        Assert.Contains("href=\"Default_Peldalor.aspx?usuario=jperez\"", navegador.Get("FrmCargaMenu.aspx"));
     }
 
     [Fact]
     public void DefaultMuestraElMenuDelPerfil()
     {
-        string menu = Ingresado("Login1.aspx", "admin", "Admin2026").Get("Default.aspx");
+        var navegador = Ingresado("Login1.aspx", "admin", "Admin2026");
+        string menu = navegador.Get("Default.aspx");
         Assert.Contains("href=\"encabezado.aspx?admin\" target=\"main\"", menu);
         Assert.Contains("href=\"FrmLogin.aspx\" target=\"main\"", menu);
+        navegador.OlvidarSesion();
+        Assert.Contains("href=\"encabezado.aspx?admin\"", navegador.Get("Default.aspx"));
     }
 
     [Fact]
@@ -52,6 +58,9 @@ public class PaginasTests
         var navegador = Ingresado("Login1.aspx", "admin", "Admin2026");
         navegador.Get("FrmTimeUp.aspx");
         Assert.Equal("1205", navegador.Respuesta.Headers.GetValues("Refresh").Single());
+        navegador.OlvidarSesion();
+        navegador.Get("FrmTimeUp.aspx");
+        Assert.Equal("/Login.aspx", navegador.Destino);
     }
 
     [Fact]
