@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 2: the two sign-in pages and the forms authentication around them.
+// The two sign-in pages and the forms authentication around them.
 public class IngresoTests
 {
     [Theory]

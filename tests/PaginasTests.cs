@@ -1,7 +1,7 @@
 using System.Net;
 using Xunit;
 
-// Issue 3: menus, frameset and the pages behind a sign-in.
+// Menus, frameset and the pages behind a sign-in.
 public class PaginasTests
 {
     static Navegador Ingresado(string pagina, string usuario, string clave)
