@@ -19,19 +19,19 @@ public partial class _Default : System.Web.UI.Page
         {
             Session.Timeout = 10;
             Application["ReportesURL"] = "http://reports.corp.example/ReportServer?/";
-            string theCookieName = FormsAuthentication.FormsCookieName.ToString();
+            string theCookieName = FormsAuthentication.FormsCookieName;
             HttpCookie authCookie = Context.Request.Cookies[theCookieName];
             FormsAuthenticationTicket ticket = null;
 
             //ticket as it userdata
             ticket = FormsAuthentication.Decrypt(authCookie.Value);
  
-            nivelUsuario = ticket.UserData.ToString();
+            nivelUsuario = ticket.UserData;
             Session["Perfil"] = nivelUsuario;
             Session["Usuario"] = ticket.Name;
 
             wsc.creaParameter(1);
-            wsc.AdicionaParametroEntero("@CodPerfil", Convert.ToInt32(nivelUsuario.ToString()),0);
+            wsc.AdicionaParametroEntero("@CodPerfil", Convert.ToInt32(nivelUsuario),0);
             dsCombo = wsc.Consultar("ADM_Llenamenu", "MenuItem", "sqlVen");
             if (dsCombo.Tables["MenuItem"].Rows.Count > 0)
             {
@@ -70,7 +70,7 @@ public partial class _Default : System.Web.UI.Page
       foreach (DataRow r in dsCombo.Tables["MenuItem"].Rows)
       {
        
-          if (((r["PadreId"].ToString() == newNode.Value.ToString()) & (r["MenuId"].ToString() != r["PadreId"].ToString())))
+          if (((r["PadreId"].ToString() == newNode.Value) & (r["MenuId"].ToString() != r["PadreId"].ToString())))
             {
               dynNode = new TreeNode();
               dynNode.Value = r["MenuId"].ToString();

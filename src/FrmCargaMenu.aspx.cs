@@ -29,17 +29,17 @@ public partial class FrmCargaMenu : System.Web.UI.Page
             }
 
             Application["ReportesURL"] = System.Configuration.ConfigurationManager.AppSettings["ServidorReportes"];
-            string theCookieName = FormsAuthentication.FormsCookieName.ToString();
+            string theCookieName = FormsAuthentication.FormsCookieName;
             HttpCookie authCookie = Context.Request.Cookies[theCookieName];
             FormsAuthenticationTicket ticket = null;
 
             //ticket as it userdata
             ticket = FormsAuthentication.Decrypt(authCookie.Value);
 
-            Usuario = ticket.Name.ToString();
+            Usuario = ticket.Name;
             Session["Usuario"] = Usuario ;
 
-            string nivelUsuario = ticket.UserData.ToString();
+            string nivelUsuario = ticket.UserData;
             Session["Perfil"] = nivelUsuario;
 
             wsc.creaParameter(1);
@@ -93,7 +93,7 @@ public partial class FrmCargaMenu : System.Web.UI.Page
         {
 
 
-            if (((r["PadreId"].ToString() == newNode.Value.ToString()) && (r["MenuId"].ToString() != r["PadreId"].ToString())))
+            if (((r["PadreId"].ToString() == newNode.Value) && (r["MenuId"].ToString() != r["PadreId"].ToString())))
             {
                 dynNode = new TreeNode();
                 dynNode.Value = r["MenuId"].ToString();

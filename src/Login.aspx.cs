@@ -131,7 +131,7 @@ public partial class Login : System.Web.UI.Page
               
                     var _filterProp = result.Properties;
                     InfoPath = result.Path.Split(',');
-                    Perfil = InfoPath[2].ToString();
+                    Perfil = InfoPath[2];
 
                     int inicio = Perfil.IndexOf('=') + 1;
                     int length = Perfil.Length - inicio;
