@@ -21,10 +21,8 @@ public partial class _Default : System.Web.UI.Page
             Application["ReportesURL"] = "http://reports.corp.example/ReportServer?/";
             string theCookieName = FormsAuthentication.FormsCookieName;
             HttpCookie authCookie = Context.Request.Cookies[theCookieName];
-            FormsAuthenticationTicket ticket = null;
-
-            //ticket as it userdata
-            ticket = FormsAuthentication.Decrypt(authCookie.Value);
+            // The ticket carries the profile as its user data.
+            FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(authCookie.Value);
  
             nivelUsuario = ticket.UserData;
             Session["Perfil"] = nivelUsuario;

@@ -31,10 +31,8 @@ public partial class FrmCargaMenu : System.Web.UI.Page
             Application["ReportesURL"] = System.Configuration.ConfigurationManager.AppSettings["ServidorReportes"];
             string theCookieName = FormsAuthentication.FormsCookieName;
             HttpCookie authCookie = Context.Request.Cookies[theCookieName];
-            FormsAuthenticationTicket ticket = null;
-
-            //ticket as it userdata
-            ticket = FormsAuthentication.Decrypt(authCookie.Value);
+            // The ticket carries the profile as its user data.
+            FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(authCookie.Value);
 
             Usuario = ticket.Name;
             Session["Usuario"] = Usuario ;
