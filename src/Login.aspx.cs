@@ -47,7 +47,7 @@ public partial class Login : System.Web.UI.Page
         {
             var Nombre = TexUsuario.Text;
             var Contraseña = TexContraseña.Text;
-            group = oLogin.IsAuthenticated("CORP.EXAMPLE", TexUsuario.Text , TexContraseña.Text);
+            group = oLogin.IsAuthenticated("CORP.EXAMPLE", Nombre, Contraseña);
             if (group != "N")
         
             {
@@ -117,7 +117,6 @@ public partial class Login : System.Web.UI.Page
                 search.Filter = "(SAMAccountName=" + EscapeLdapFilter(username) + ")";
                 search.PropertiesToLoad.Add("cn");
                 var result = search.FindOne();
-                var principalPath = entry.Parent.Path;
 
                 if (result == null)
                 {
@@ -129,7 +128,6 @@ public partial class Login : System.Web.UI.Page
                    
                     _path = result.Path;
               
-                    var _filterProp = result.Properties;
                     InfoPath = result.Path.Split(',');
                     Perfil = InfoPath[2];
 
@@ -146,7 +144,7 @@ public partial class Login : System.Web.UI.Page
                     var arrGroupNames = new StringBuilder();
                     var numProperties = result.Properties["memberOf"].Count;
 
-                    for (int counter = numProperties, i = 0; i < counter; i++)
+                    for (int i = 0; i < numProperties; i++)
                     {
                         //iteracion todos los grupos del active directory
                         string value = (String)result.Properties["memberOf"][i];

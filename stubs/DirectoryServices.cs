@@ -28,11 +28,6 @@ namespace System.DirectoryServices
             }
         }
 
-        public DirectoryEntry Parent
-        {
-            get { return new DirectoryEntry(Servidor() + Path.Substring(Path.IndexOf(',') + 1)); }
-        }
-
         internal string Servidor() { return Path.Substring(0, Path.IndexOf('/', "LDAP://".Length) + 1); }
 
         internal static string[] Buscar(string cuenta)
