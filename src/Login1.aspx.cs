@@ -26,7 +26,7 @@ public partial class Login1 : System.Web.UI.Page
             string usuario = TexUsuario.Text.Trim();
             lblError.Text = "";
             wsc.creaParameter(2);
-            wsc.AdicionaParametroCadena("@IdUsuario", TexUsuario.Text.Trim(), 0);
+            wsc.AdicionaParametroCadena("@IdUsuario", usuario, 0);
             wsc.AdicionaParametroCadena("@Clave", passHash, 1);
             dsUsuario = wsc.Consultar("ADM_ValidaUsuario", "Usuario", "sqlVen");
             if (dsUsuario.Tables["Usuario"].Rows.Count == 0)
@@ -39,7 +39,7 @@ public partial class Login1 : System.Web.UI.Page
                 string cookiestr = FormsAuthentication.Encrypt(tkt);
                 HttpCookie ck = new HttpCookie(FormsAuthentication.FormsCookieName, cookiestr);
                 Response.Cookies.Add(ck);
-                Session["Usuario"] = usuario.Trim();
+                Session["Usuario"] = usuario;
                 Application["ReportesURL"] = "http://localhost/ReportServer/";
                 Response.Redirect("~/Default.htm");
             }
